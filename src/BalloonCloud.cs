@@ -76,7 +76,7 @@ namespace MayonakaMayoiga
             // than msecBeginTime.
             if ((msecBalloonAppDur*balloon1AppRatio) > (msecProgressTime - msecBeginTime))
             {
-                balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B, 0);
+                balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B, (byte)0);
             }
             else
             {
@@ -89,14 +89,14 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B, 255);
+                    balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B, (byte)255);
                 }
             }
 
             // The same pattern repeats for pieces 2 to 4, changing only the start ratio.
             if ((msecBalloonAppDur * balloon2AppRatio) > (msecProgressTime - msecBeginTime))
             {
-                balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, 0);
+                balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, (byte)0);
             }
             else
             {
@@ -107,13 +107,13 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, 255);
+                    balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, (byte)255);
                 }
             }
 
             if ((msecBalloonAppDur * balloon3AppRatio) > (msecProgressTime - msecBeginTime))
             {
-                balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B, 0);
+                balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B, (byte)0);
             }
             else
             {
@@ -124,13 +124,13 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B, 255);
+                    balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B, (byte)255);
                 }
             }
 
             if ((msecBalloonAppDur * balloon4AppRatio) > (msecProgressTime - msecBeginTime))
             {
-                balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, 0);
+                balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, (byte)0);
             }
             else
             {
@@ -141,7 +141,7 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, 255);
+                    balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, (byte)255);
                 }
             }
         }
@@ -158,7 +158,7 @@ namespace MayonakaMayoiga
             // With 1000 ms, piece 1 stays opaque until 500 ms and fades out by 1000 ms.
             if ((msecBalloonDisAppDur*(1.0-(balloon1AppRatio+balloonAppDurRatio))) > (msecProgressTime - msecDisAppbeginTime))
             {
-                balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B, 255);
+                balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B, (byte)255);
             }
             else
             {
@@ -172,13 +172,13 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B,0);
+                    balloonColor[0] = new Color(balloonColor[0].R, balloonColor[0].G, balloonColor[0].B,(byte)0);
                 }
             }
 
             if ((msecBalloonDisAppDur * (1.0 - (balloon2AppRatio + balloonAppDurRatio))) > (msecProgressTime - msecDisAppbeginTime))
             {
-                balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, 255);
+                balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, (byte)255);
             }
             else
             {
@@ -189,13 +189,13 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, 0);
+                    balloonColor[1] = new Color(balloonColor[1].R, balloonColor[1].G, balloonColor[1].B, (byte)0);
                 }
             }
 
             if ((msecBalloonDisAppDur * (1.0 - (balloon3AppRatio + balloonAppDurRatio))) > (msecProgressTime - msecDisAppbeginTime))
             {
-                balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B, 255);
+                balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B, (byte)255);
             }
             else
             {
@@ -206,7 +206,7 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B,0);
+                    balloonColor[2] = new Color(balloonColor[2].R, balloonColor[2].G, balloonColor[2].B,(byte)0);
                 }
             }
 
@@ -214,7 +214,7 @@ namespace MayonakaMayoiga
             // ms.
             if ((msecBalloonDisAppDur * (1.0 - (balloon4AppRatio + balloonAppDurRatio))) > (msecProgressTime - msecDisAppbeginTime))
             {
-                balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, 255);
+                balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, (byte)255);
             }
             else
             {
@@ -225,7 +225,7 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
-                    balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, 0);
+                    balloonColor[3] = new Color(balloonColor[3].R, balloonColor[3].G, balloonColor[3].B, (byte)0);
                 }
             }
         }

@@ -289,10 +289,15 @@ namespace MayonakaMayoiga
 
             // The render target matches the camera aspect size, so the whole frame of the figure
             // is drawn offscreen and then composited with SpriteBatch.
+            // 深度バッファ（画像重ね順序の曖昧さをなくす仕組み）はレンダリングターゲットが持つ
+            // ※3次元だと、見えなくなるはずの背景および他物体が重なって見えてしまう問題対策
+            // ※（深度バッファない場合） 描画しようとする物体の手前に、他物体がある場合、描画した物体を覆い隠す
+            // ※（深度バッファある場合）物体の位置を0(手前)～1(奥)で取得。 新たな描画位置が、記録点より手前である場合のみ、表示する。
+            // （この位置取得において、奥行きカメラ3Dを利用）
             target = new RenderTarget2D(
                 game.GraphicsDevice,
-                width, height, 1,
-                game.GraphicsDevice.PresentationParameters.BackBufferFormat);
+                width, height, false,
+                game.GraphicsDevice.PresentationParameters.BackBufferFormat, DepthFormat.Depth24);
 
 
             // The cue names differ between the two constructors. Update always replaces a stopped
@@ -344,8 +349,8 @@ namespace MayonakaMayoiga
 
             target = new RenderTarget2D(
                 game.GraphicsDevice,
-                GameProgress.width, GameProgress.height, 1,
-                game.GraphicsDevice.PresentationParameters.BackBufferFormat);
+                GameProgress.width, GameProgress.height, false,
+                game.GraphicsDevice.PresentationParameters.BackBufferFormat, DepthFormat.Depth24);
 
             footStep_walk = room.getSECue("footstep_walk_in");
             footStep_run = room.getSECue("footstep_run_in");
@@ -394,15 +399,6 @@ namespace MayonakaMayoiga
         /// </summary>
         public void begin(double msecProgressTime)
         {
-            // 深度バッファ（画像重ね順序の曖昧さをなくす仕組み）を用意
-            // ※3次元だと、見えなくなるはずの背景および他物体が重なって見えてしまう問題対策
-            // ※（深度バッファない場合） 描画しようとする物体の手前に、他物体がある場合、描画した物体を覆い隠す
-            // ※（深度バッファある場合）物体の位置を0(手前)～1(奥)で取得。 新たな描画位置が、記録点より手前である場合のみ、表示する。
-            // （この位置取得において、奥行きカメラ3Dを利用）
-            DepthStencilBuffer tmpdepthBuffer =
-                new DepthStencilBuffer(game.GraphicsDevice, target.Width, target.Height, game.GraphicsDevice.DepthStencilBuffer.Format);
-            game.GraphicsDevice.DepthStencilBuffer = tmpdepthBuffer; 
-
             // This is the start time for the display delay; Update enables drawing only after more
             // than 10 ms have passed since this call.
             msecBeginTime = msecProgressTime;
@@ -773,25 +769,20 @@ namespace MayonakaMayoiga
             {
                 // Render states are set before drawing because SpriteBatch changes them; the 3D
                 // figure needs depth testing and no alpha blending.
-                room.Game.GraphicsDevice.RenderState.DepthBufferEnable = true;
-                room.Game.GraphicsDevice.RenderState.AlphaBlendEnable = false;
-                room.Game.GraphicsDevice.RenderState.AlphaTestEnable = false;
-                room.Game.GraphicsDevice.SamplerStates[0].AddressU =
-                TextureAddressMode.Wrap;
-                room.Game.GraphicsDevice.SamplerStates[0].AddressV =
-                    TextureAddressMode.Wrap;
-                game.GraphicsDevice.SetRenderTarget(0, target);
+                room.Game.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+                room.Game.GraphicsDevice.BlendState = BlendState.Opaque;
+                room.Game.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
+                game.GraphicsDevice.SetRenderTarget(target);
                 // The target is cleared to fully transparent so that only the figure's pixels
                 // cover the room when the texture is drawn.
                 game.GraphicsDevice.Clear(new Color(0, 0, 0, 0));
 
                 _drawFigure(spriteBatch, posDiff);
 
-                // The back buffer must be restored before GetTexture, since the target's contents
-                // are taken from it only after it is unbound.
-                game.GraphicsDevice.SetRenderTarget(0, null);
+                // The back buffer must be restored before the target is drawn as a texture.
+                game.GraphicsDevice.SetRenderTarget(null);
 
-                Texture2D tmpTarget = target.GetTexture();
+                Texture2D tmpTarget = target;
                 // The texture is full-screen size and is drawn at posDiff, so posDiff shifts the
                 // whole frame, as in a camera offset.
                 spriteBatch.Draw(tmpTarget, posDiff, Color.White);

@@ -69,13 +69,11 @@ namespace MayonakaMayoiga
                 new VertexPositionColor(new Vector3( -figureSize.X/ratio/2,   figureSize.Y/ratio,      figureSize.Z/ratio/2), Color.White)
 
             };
-            // Null effect pool, so this effect is not shared with other effects.
-            effect = new BasicEffect(_game.GraphicsDevice, null);
+            effect = new BasicEffect(_game.GraphicsDevice);
             // Without this the per-vertex face colours are ignored.
             effect.VertexColorEnabled = true;
-            // XNA 3.1 needs this declaration set on the device before DrawUserPrimitives, which
-            // _drawFigure does.
-            vertexDec = new VertexDeclaration(_game.GraphicsDevice, VertexPositionColor.VertexElements);
+            // DrawUserPrimitives in _drawFigure takes this declaration from the vertex type.
+            vertexDec = VertexPositionColor.VertexDeclaration;
             // Must come after the effect is created, because it reads effect.View and
             // effect.Projection.
             _setScreenPosition();
@@ -138,19 +136,13 @@ namespace MayonakaMayoiga
 #endregion
         protected override void _drawFigure(SpriteBatch spriteBatch, Vector2 posDiff)
         {
-            // Set on every draw, because other drawing such as SpriteBatch replaces the device's
-            // vertex declaration.
-            game.GraphicsDevice.VertexDeclaration = vertexDec;
-            effect.Begin();
             foreach (var pass in effect.CurrentTechnique.Passes)
             {
-                pass.Begin();
+                pass.Apply();
                 // 8 triangles from 24 vertices starting at index 0; a larger count would read past
                 // the end of data.
                 game.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleList, data, 0, 8);
-                pass.End();
             }
-            effect.End();
         }
     }
 }

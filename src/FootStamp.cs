@@ -298,7 +298,7 @@ namespace MayonakaMayoiga
                         // The newest print fades in from 0 to 255 over one step; at 310 ms that is
                         // 127.
                         byte curColorAlpha = (byte)(255 * (msecProgressTime - msecUpdateTime) / msecStepDur);
-                        colors.Enqueue(new Color(255, 255, 255, curColorAlpha));
+                        colors.Enqueue(new Color((byte)255, (byte)255, (byte)255, curColorAlpha));
                     }
                     else if(colorArr.Length - i <= stepNum)
                     {
@@ -312,7 +312,7 @@ namespace MayonakaMayoiga
                         byte prevColorAlpha = (byte)(255.0f - 255.0f * (colorArr.Length - stepNum - i - 1) / traceNum);
                         byte updateColorAlpha = (byte)(prevColorAlpha - (((double)(prevColorAlpha - curColorAlpha)) * (msecProgressTime - msecUpdateTime) / msecStepDur));
 
-                        colors.Enqueue(new Color(255, 255, 255, updateColorAlpha));
+                        colors.Enqueue(new Color((byte)255, (byte)255, (byte)255, updateColorAlpha));
                     }
                 }
                 else
@@ -324,7 +324,7 @@ namespace MayonakaMayoiga
                         byte prevColorAlpha = (byte)(255.0f - 255.0f * (traceNum - i - 1) / traceNum);
                         byte updateColorAlpha = (byte)(prevColorAlpha - (((double)(prevColorAlpha - curColorAlpha)) * (msecProgressTime - msecUpdateTime) / msecStepDur));
 
-                        colors.Enqueue(new Color(255, 255, 255, updateColorAlpha));
+                        colors.Enqueue(new Color((byte)255, (byte)255, (byte)255, updateColorAlpha));
                     }
                     else
                     {

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace MayonakaMayoiga
@@ -42,6 +41,9 @@ namespace MayonakaMayoiga
         public Game1()
         {
             graphics = new GraphicsDeviceManager(this);
+            // The screens are laid out for XNA 3.1's default back buffer of 800x600.
+            graphics.PreferredBackBufferWidth = 800;
+            graphics.PreferredBackBufferHeight = 600;
             Content.RootDirectory = "Content";
             // Needs graphics to exist already, because it may toggle full screen.
             setNewGameState();
@@ -110,7 +112,7 @@ namespace MayonakaMayoiga
                 // switch.
                 this.Components.Clear();
                 currentProgress.Dispose();
-                currentGameState.addTotalTime(gameTime.TotalRealTime);
+                currentGameState.addTotalTime(gameTime.TotalGameTime);
                 if (infoMsg.Equals("Op Credit Ended"))
                 {
                     currentProgress = new Start(this);

@@ -232,9 +232,9 @@ namespace MayonakaMayoiga
 
             waveSE = new WaveBank(audio, "Content/SE.xwb");
             waveZingle = new WaveBank(audio, "Content/ZINGLE.xwb");
-            // The BGM bank is opened with an offset of 0 and a packet size of 2048, so music is
-            // streamed from disk rather than loaded whole like the SE and jingle banks.
-            waveBGM = new WaveBank(audio, "Content/BGM.xwb", 0, 2048);
+            // MonoGame's DesktopGL does not stream XACT wave banks, so the BGM bank is loaded
+            // whole like the SE and jingle banks.
+            waveBGM = new WaveBank(audio, "Content/BGM.xwb");
 
             soundSE = new SoundBank(audio, "Content/SE.xsb");
             soundZingle = new SoundBank(audio, "Content/ZINGLE.xsb");
@@ -344,7 +344,8 @@ namespace MayonakaMayoiga
 
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Begin();
+            // XNA 3.1's SpriteBatch blended straight (non-premultiplied) alpha.
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // The screen is cleared inside Begin, before any sprites are queued. The default
             // sprite batch draws nothing until End, so the clear cannot erase them.

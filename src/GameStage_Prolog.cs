@@ -5,6 +5,8 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
+using Video = StandIn.Media.Video;
+using VideoPlayer = StandIn.Media.VideoPlayer;
 
 namespace MayonakaMayoiga
 {

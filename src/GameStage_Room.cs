@@ -481,7 +481,7 @@ namespace MayonakaMayoiga
                             {
                                 alpha = 255;
                             }
-                            titleCharColors[i] = new Color(255, 255, 255, alpha);
+                            titleCharColors[i] = new Color((byte)255, (byte)255, (byte)255, alpha);
                         }
                     }
                     else if (msecProgressTime - msecTitleBeginTime - msecTitleCharBeginTime - msecTitleCharDur >= 0
@@ -491,7 +491,7 @@ namespace MayonakaMayoiga
                         {
                             double rate = (msecProgressTime - msecTitleBeginTime.Value - msecTitleCharBeginTime - msecTitleCharDur) / msecTitleCharFadeoutDur;
                             byte alpha = (byte)(255 * (1 - rate));
-                            titleCharColors[i] = new Color(255, 255, 255, alpha);
+                            titleCharColors[i] = new Color((byte)255, (byte)255, (byte)255, alpha);
                         }
                     }
                     //部屋名の背景・部屋名文字列の透明度変更
@@ -602,7 +602,7 @@ namespace MayonakaMayoiga
                 {
                     rate = 1;
                 }
-                Color colorFadeoutTmp = new Color(255, 255, 255, (byte)(255 * rate));
+                Color colorFadeoutTmp = new Color((byte)255, (byte)255, (byte)255, (byte)(255 * rate));
                 spriteBatch.Draw(fadeTexture, new Vector2(0, 0), colorFadeoutTmp);
             }
             //フェードイン用のコード
@@ -613,7 +613,7 @@ namespace MayonakaMayoiga
                 {
                     rate = 1;
                 }
-                Color colorFadeinTmp = new Color(255, 255, 255, (byte)(255 * (1 - rate)));
+                Color colorFadeinTmp = new Color((byte)255, (byte)255, (byte)255, (byte)(255 * (1 - rate)));
                 spriteBatch.Draw(fadeTexture, new Vector2(0, 0), colorFadeinTmp);
             }
             timeRular.endMark(1, "Draw_Room");

@@ -11,19 +11,6 @@ namespace MayonakaMayoiga
     public partial class GameStage_Room1 : GameStage_Room
     {
         /// <summary>
-        /// このシーンでのイベントフェイズ一覧
-        /// </summary>
-        private enum phase_room1 { 
-            /// <summary>
-            /// The phases run in the order P1 to P4. The room begins in P1_checkClosed.
-            /// </summary>
-            P1_checkClosed, 
-            P2_all, 
-            P3_all,
-            P4_open,
-        }
-
-        /// <summary>
         /// 壁にあてて気付くオブジェクトの名前
         /// </summary>
         protected static string mizusashiWaterName = "mizusashiWater";

@@ -410,9 +410,9 @@ namespace MayonakaMayoiga
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(background, Vector2.Zero, new Color(255, 255, 255, A));
+            spriteBatch.Draw(background, Vector2.Zero, new Color((byte)255, (byte)255, (byte)255, A));
 
-            spriteBatch.Draw(blossom, blossomPos, new Color(255, 255, 255, blossomA));
+            spriteBatch.Draw(blossom, blossomPos, new Color((byte)255, (byte)255, (byte)255, blossomA));
 
             for (int i = 0; i < itemNames.Count(); i++)
             {
@@ -428,7 +428,7 @@ namespace MayonakaMayoiga
                     if (selectedItem == i)
                     {
                         spriteBatch.Draw(itemBackground, itemBWH_RectOnScreen, new Color(selItemCol.R, selItemCol.G, selItemCol.B, A));
-                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color(255, 255, 255, A));
+                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color((byte)255, (byte)255, (byte)255, A));
                         // Text and the large preview use opaque colors, so they are drawn only
                         // once the menu is fully faded in.
                         if (A == 255)
@@ -440,8 +440,8 @@ namespace MayonakaMayoiga
                     }
                     else
                     {
-                        spriteBatch.Draw(itemBackground, itemBWH_RectOnScreen, new Color(255, 255, 255, A));
-                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color(255, 255, 255, A));
+                        spriteBatch.Draw(itemBackground, itemBWH_RectOnScreen, new Color((byte)255, (byte)255, (byte)255, A));
+                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color((byte)255, (byte)255, (byte)255, A));
                         if (A == 255)
                         {
                             spriteBatch.DrawString(nameFont, itemNames[i], namePoss, expCol);
@@ -456,18 +456,18 @@ namespace MayonakaMayoiga
                     if (selectedItem == i)
                     {
                         spriteBatch.Draw(itemBackground, itemBWH_RectOnScreen, new Color(selItemCol.R, selItemCol.G, selItemCol.B, A2));
-                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color(255, 255, 255, A2));
+                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color((byte)255, (byte)255, (byte)255, A2));
                         if (A == 255)
                         {
-                            spriteBatch.Draw(itemTextures[i], selectedItemPos, new Color(255, 255, 255, notHaveItemA));
+                            spriteBatch.Draw(itemTextures[i], selectedItemPos, new Color((byte)255, (byte)255, (byte)255, notHaveItemA));
                             spriteBatch.DrawString(expFont, itemExps[i], new Vector2(selectedItemExpRect.X, selectedItemExpRect.Y), expColNotHave);
                             spriteBatch.DrawString(nameFont, itemNames[i], namePoss, expColNotHave);
                         }
                     }
                     else
                     {
-                        spriteBatch.Draw(itemBackground, itemBWH_RectOnScreen, new Color(255, 255, 255, A2));
-                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color(255, 255, 255, A2));
+                        spriteBatch.Draw(itemBackground, itemBWH_RectOnScreen, new Color((byte)255, (byte)255, (byte)255, A2));
+                        spriteBatch.Draw(itemTextures[i], itemRectOnScreen, new Color((byte)255, (byte)255, (byte)255, A2));
                         if (A == 255)
                         {
                             spriteBatch.DrawString(nameFont, itemNames[i], namePoss, expColNotHave);

@@ -243,7 +243,7 @@ namespace MayonakaMayoiga
                     menuSizeRatio = 1;
                 }
 
-                Color drawColor = new Color(255, 255, 255, (byte)(255 * menuSizeRatio));
+                Color drawColor = new Color((byte)255, (byte)255, (byte)255, (byte)(255 * menuSizeRatio));
                 //ラインとカーソル　何選が選ばれているのか
                 spriteBatch.Draw(cursorLineTexture, cursorStartPos + new Vector2(0, menuBlankHeight * ((int)menuCursorPos - 1)), drawColor);
                 //メニュー
