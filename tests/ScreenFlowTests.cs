@@ -1,0 +1,38 @@
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace MayonakaMayoiga.Tests
+{
+    public class ScreenFlowTests
+    {
+        [Fact]
+        public void CreditCutByEnterLeadsToTheTitle()
+        {
+            using (GameDriver game = GameDriver.Start())
+            {
+                Assert.NotNull(game.Screen<OpCredit>());
+                game.Step(30);
+                game.Press(Keys.Enter);
+                game.RunUntilScreen<Start>(300);
+            }
+        }
+
+        [Fact]
+        public void NewGameShowsThePrologueThenTheRoom()
+        {
+            using (GameDriver game = GameDriver.Start())
+            {
+                // The credit movie plays in real time.
+                game.RunUntilScreen<Start>(30000);
+                game.Press(Keys.Enter);
+                game.Step(20);
+                game.Press(Keys.Enter);
+                game.RunUntilScreen<GameStage_Prolog>();
+                game.Step(120);
+                game.Press(Keys.Enter);
+                game.RunUntilScreen<GameStage_Room1>();
+                game.Step(60);
+            }
+        }
+    }
+}
