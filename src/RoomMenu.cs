@@ -491,9 +491,9 @@ namespace MayonakaMayoiga
                 data.Add(itemPoss[i].X.ToString());
                 data.Add(itemPoss[i].Y.ToString());
                 data.Add("  Menu exp START ----------");
-                // The explanation is stored already wrapped and may contain '\n'. Load rejoins its
-                // lines with '\n' and does not wrap the text again.
-                data.Add(itemExps[i]);
+                // The explanation is stored already wrapped and may contain '\n', less the '\n' that
+                // ends it. Load rejoins its lines with '\n' and does not wrap the text again.
+                data.Add(itemExps[i].Remove(itemExps[i].Length - 1));
                 data.Add("  Menu exp END ----------");
                 data.Add(isItemHave[i].ToString());
             }

@@ -74,7 +74,8 @@ namespace MayonakaMayoiga.Tests
                 if (condition())
                     return;
                 Step();
-                System.Threading.Thread.Sleep(0);
+                // Leaves the sound mixer some time, since a scene may wait for its sound to end.
+                System.Threading.Thread.Sleep(1);
             }
             Assert.True(condition(), "not reached in " + maxFrames + " frames; screen " + Current.GameProgressName);
         }
