@@ -19,14 +19,8 @@ namespace MayonakaMayoiga.Tests
             using (GameDriver game = GameDriver.Start())
             {
                 folder = game.StorageFolder;
-                game.Press(Keys.Enter);
-                game.RunUntilScreen<Start>(300);
-                game.Step(10);
-                game.Press(Keys.Enter);
-                game.Step(15);
-                game.Press(Keys.Up);
-                game.Step(15);
-                game.Press(Keys.Enter);
+                game.ToTitle();
+                game.ChooseOnTitle(Keys.Up);
                 game.RunUntilScreen<Config>(300);
                 game.Step(70);
 

@@ -101,6 +101,32 @@ namespace MayonakaMayoiga.Tests
             Press(3, keys);
         }
 
+        /// <summary>
+        /// Cuts the credit with Enter and waits for the title.
+        /// </summary>
+        public void ToTitle()
+        {
+            Press(Keys.Enter);
+            RunUntilScreen<MayonakaMayoiga.Start>(300);
+        }
+
+        /// <summary>
+        /// On the title: skips the letters with Enter, moves the cursor with a pause after each
+        /// move, and picks the entry with Enter.
+        /// </summary>
+        public void ChooseOnTitle(params Keys[] moves)
+        {
+            Step(10);
+            Press(Keys.Enter);
+            Step(15);
+            foreach (Keys key in moves)
+            {
+                Press(key);
+                Step(15);
+            }
+            Press(Keys.Enter);
+        }
+
         public void Hold(params Keys[] keys)
         {
             heldKeys.AddRange(keys);

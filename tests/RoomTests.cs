@@ -11,11 +11,8 @@ namespace MayonakaMayoiga.Tests
         public static RoomPlayer EnterRoom(GameDriver game)
         {
             game.Step(30);
-            game.Press(Keys.Enter);
-            game.RunUntilScreen<Start>(30000);
-            game.Press(Keys.Enter);
-            game.Step(20);
-            game.Press(Keys.Enter);
+            game.ToTitle();
+            game.ChooseOnTitle();
             game.RunUntilScreen<GameStage_Prolog>();
             game.Step(90);
             game.Press(Keys.Enter);

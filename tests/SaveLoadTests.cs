@@ -96,14 +96,8 @@ namespace MayonakaMayoiga.Tests
 
             using (GameDriver game = GameDriver.Start(folder))
             {
-                game.Press(Keys.Enter);
-                game.RunUntilScreen<Start>(300);
-                game.Step(10);
-                game.Press(Keys.Enter);
-                game.Step(15);
-                game.Press(Keys.Down);
-                game.Step(15);
-                game.Press(Keys.Enter);
+                game.ToTitle();
+                game.ChooseOnTitle(Keys.Down);
                 game.RunUntilScreen<Load>(300);
                 game.Step(70);
                 // The first slot holds no save and cannot be chosen.

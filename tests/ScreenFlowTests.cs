@@ -18,20 +18,17 @@ namespace MayonakaMayoiga.Tests
         }
 
         [Fact]
-        public void NewGameShowsThePrologueThenTheRoom()
+        public void NewGameShowsThePrologueWhichEnterSkipsThenTheRoom()
         {
             using (GameDriver game = GameDriver.Start())
             {
-                // The credit movie plays in real time.
+                // The credit movie plays to its end in real time.
                 game.RunUntilScreen<Start>(30000);
-                game.Press(Keys.Enter);
-                game.Step(20);
-                game.Press(Keys.Enter);
+                game.ChooseOnTitle();
                 game.RunUntilScreen<GameStage_Prolog>();
                 game.Step(120);
                 game.Press(Keys.Enter);
-                game.RunUntilScreen<GameStage_Room1>();
-                game.Step(60);
+                game.RunUntilScreen<GameStage_Room1>(200);
             }
         }
     }

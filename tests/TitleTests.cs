@@ -11,16 +11,7 @@ namespace MayonakaMayoiga.Tests
         private static string Choose(GameDriver game, params Keys[] keys)
         {
             Start start = game.Screen<Start>();
-            // Enter skips the letters' fade-in; then the cursor moves with a pause after each move.
-            game.Step(10);
-            game.Press(Keys.Enter);
-            game.Step(15);
-            foreach (Keys key in keys)
-            {
-                game.Press(key);
-                game.Step(15);
-            }
-            game.Press(Keys.Enter);
+            game.ChooseOnTitle(keys);
             game.RunUntil(() => start.IsEnded, 600);
             return start.EndedMsg;
         }
@@ -30,8 +21,7 @@ namespace MayonakaMayoiga.Tests
         {
             using (GameDriver game = GameDriver.Start())
             {
-                game.Press(Keys.Enter);
-                game.RunUntilScreen<Start>(300);
+                game.ToTitle();
 
                 // Four Downs go round the three entries to Continue.
                 Assert.Equal("Start Ended Continue", Choose(game, Keys.Down, Keys.Down, Keys.Down, Keys.Down));
