@@ -127,16 +127,6 @@ namespace MayonakaMayoiga.Tests
             Press(Keys.Enter);
         }
 
-        public void Hold(params Keys[] keys)
-        {
-            heldKeys.AddRange(keys);
-        }
-
-        public void ReleaseAll()
-        {
-            heldKeys.Clear();
-        }
-
         protected override void Dispose(bool disposing)
         {
             heldKeys.Clear();
