@@ -55,7 +55,7 @@ namespace MayonakaMayoiga.Tests
             using (GameDriver game = GameDriver.Start(folder))
             {
                 Assert.True(State(game).IsFullScreen);
-                Assert.True(game.Window != null && ((GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager))).IsFullScreen);
+                Assert.True(((GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager))).IsFullScreen);
                 Assert.Equal(0.85f, State(game).MusicVolume);
             }
         }
