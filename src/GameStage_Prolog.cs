@@ -48,6 +48,12 @@ namespace MayonakaMayoiga
             base.LoadContent();
         }
 
+        protected override void UnloadContent()
+        {
+            videoPlayer.Dispose();
+            base.UnloadContent();
+        }
+
         protected override void _Update()
         {
             // msecMovieBeginTime is set in _Draw when playback starts, so until then this branch
@@ -56,12 +62,11 @@ namespace MayonakaMayoiga
             {
                 if(msecFadeoutBeginTime == null)
                 {
-                    // Once the movie ends its last frame is kept, so the fade-out shows a still
-                    // image instead of an empty texture.
+                    // Once the movie ends, the last frame that _Draw took from the player is
+                    // kept, so the fade-out shows a still image; a stopped player gives no frame.
                     if(videoPlayer.State == MediaState.Stopped)
                     {
                         msecFadeoutBeginTime = msecProgressTime;
-                        endTexture = videoPlayer.GetTexture();
                     }
                 }
 
@@ -111,7 +116,8 @@ namespace MayonakaMayoiga
                 Rectangle dsRect = new Rectangle(0, 0, 800, 600);
                 if (msecFadeoutBeginTime == null)
                 {
-                    spriteBatch.Draw(videoPlayer.GetTexture(), dsRect, Color.White);
+                    endTexture = videoPlayer.GetTexture();
+                    spriteBatch.Draw(endTexture, dsRect, Color.White);
                 }
                 else
                 {

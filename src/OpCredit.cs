@@ -52,6 +52,7 @@ namespace MayonakaMayoiga
 
         protected override void UnloadContent()
         {
+            videoPlayer.Dispose();
             base.UnloadContent();
         }
 
@@ -78,8 +79,9 @@ namespace MayonakaMayoiga
 
                 if (movieCanceled == false && msecFadeoutBeginTime == null && input.doEnter)
                 {
-                    msecFadeoutBeginTime = msecProgressRealTime + msecLogoTime;
+                    msecFadeoutBeginTime = msecProgressTime + msecLogoTime;
                     movieCanceled = true;
+                    videoPlayer.Stop();
                 }
 
             }
@@ -102,7 +104,8 @@ namespace MayonakaMayoiga
             if (movieCanceled)
             {
                 texture = endTexture;
-            } else {
+            } else if (videoPlayer.State != MediaState.Stopped) {
+                // A stopped player gives no frame, so the last one stays for the fade-out.
                 texture = videoPlayer.GetTexture();
             }
 

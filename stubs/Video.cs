@@ -59,6 +59,13 @@ namespace StandIn.Media
             clock.Stop();
         }
 
+        public void Dispose()
+        {
+            Stop();
+            if (frame != null)
+                frame.Dispose();
+        }
+
         public Texture2D GetTexture()
         {
             if (frame == null || frame.Width != video.Width || frame.Height != video.Height)

@@ -1,4 +1,6 @@
+using System.Reflection;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace MayonakaMayoiga.Tests
@@ -13,6 +15,9 @@ namespace MayonakaMayoiga.Tests
                 Assert.NotNull(game.Screen<OpCredit>());
                 game.Step(30);
                 game.Press(Keys.Enter);
+                // The movie stops with the cut, sound and all.
+                object player = typeof(OpCredit).GetField("videoPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Screen<OpCredit>());
+                Assert.Equal(MediaState.Stopped, ((StandIn.Media.VideoPlayer)player).State);
                 game.RunUntilScreen<Start>(300);
             }
         }
