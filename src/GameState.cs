@@ -77,9 +77,9 @@ namespace MayonakaMayoiga
             musicVolume = 1.0f;
             seVolume = 1.0f;
 
-            // The selector is asynchronous, so the file paths are filled in later by the callback
-            // rather than before the next line runs.
-            Guide.BeginShowStorageDeviceSelector(callbackStorageDeviceSelector, null);
+            // The selector is asynchronous; its result is waited for here, so the file paths are
+            // set before configLoad below reads config.sv.
+            callbackStorageDeviceSelector(Guide.BeginShowStorageDeviceSelector(null, null));
 
             // One list of saved lines per stage, so the save file holds one separator-terminated
             // block for each stage.
@@ -248,6 +248,7 @@ namespace MayonakaMayoiga
                     else
                     {
                         Guide.BeginShowMessageBox(PlayerIndex.One, "エラー", "ステージIDが不正です.\nGameState.load()", Common.MsgButton, 0, MessageBoxIcon.Error, null, null);
+                        inStr.Dispose();
                         return false;
                     }
 
@@ -273,6 +274,8 @@ namespace MayonakaMayoiga
                     // must hold exactly one separator for every stage.
                     for (int i = 0; i < stageData.Count(); ++i)
                     {
+                        // The slot's lines replace whatever the stage held before.
+                        stageData[i].Clear();
                         while(!(readStr.Equals("-----")))
                         {
                             stageData[i].Add(readStr);
@@ -298,7 +301,7 @@ namespace MayonakaMayoiga
         {
             for (int i = 0; i < filePaths.Length; ++i)
             {
-                if (filePaths[i].Equals(path))
+                if (filePaths[i] != null && filePaths[i].Equals(path))
                 {
                     return true;
                 }

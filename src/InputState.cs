@@ -173,8 +173,9 @@ namespace MayonakaMayoiga {
             if (ms.LeftButton == ButtonState.Pressed) {
                 if (wasLeftButtonPressed == ButtonState.Pressed) {
                     // Example: pressed at 1000 ms, so steering starts only on frames after 1500
-                    // ms. A short click therefore never moves anything.
-                    if (msProgressTime - msMouseBaseTime > 500) {
+                    // ms. A short click therefore never moves anything, nor does a cursor still
+                    // at the anchor, which gives no direction.
+                    if (msProgressTime - msMouseBaseTime > 500 && mousePos != mouseBasePos) {
                         mousePos = mousePos - mouseBasePos;
                         mousePos.Normalize();
 

@@ -396,7 +396,8 @@ namespace MayonakaMayoiga
             }
             else
             {
-                A = (byte)(255 - (255 * (msecProgressTime - msecFadeoutBeginTime) / msecFadeoutDur));
+                // Held at 0 once the fade-out has run its time, before the byte cast.
+                A = (byte)Math.Max(0, 255 - (255 * (msecProgressTime - msecFadeoutBeginTime.Value) / msecFadeoutDur));
                 if (A < 0) A = 0;
                 if (A > 255) A = 255;
                 if ((msecProgressTime - msecFadeoutBeginTime) > msecFadeoutDur)

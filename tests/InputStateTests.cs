@@ -31,6 +31,9 @@ namespace MayonakaMayoiga.Tests
             // Released: no steering.
             InputState released = Frame(new Keys[0], 100, 200, false, 1700);
             Assert.False(released.doMove);
+            // Held past 500 ms with the cursor still at the anchor: no direction, no steering.
+            Frame(new Keys[0], 300, 300, true, 2000);
+            Assert.False(Frame(new Keys[0], 300, 300, true, 2600).doMove);
         }
     }
 }

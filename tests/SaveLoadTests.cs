@@ -40,6 +40,9 @@ namespace MayonakaMayoiga.Tests
             Assert.Equal(new TimeSpan(1, 2, 3, 4), loaded.TotalTime);
             Assert.Equal(saved.StageData[1], loaded.StageData[1]);
             Assert.Empty(loaded.StageData[0]);
+            // Loaded again, the slot's lines replace those already held.
+            Assert.True(loaded.load(2));
+            Assert.Equal(saved.StageData[1], loaded.StageData[1]);
             // Play goes on from the loaded time.
             loaded.addTotalTime(TimeSpan.FromMinutes(10));
             Assert.Equal(new TimeSpan(1, 2, 13, 4), loaded.TotalTime);
