@@ -306,9 +306,11 @@ namespace MayonakaMayoiga
                         if (this.msecBalloonEndUpdateTime == null)
                         {
                             // The marker is placed once, just right of the last line, using only
-                            // that line's width.
+                            // that line's width; the text is drawn from the top of its area, so
+                            // the last line ends where the drawn text ends.
                             Vector2 dialogLineSize = this.font.MeasureString(this.drawDialogStrLine);
-                            this.balloonEndPosition = new Vector2(this.dialogPosition.X + dialogLineSize.X + 5, this.dialogPosition.Y - (dialogLineSize.Y + this.balloonEndTexture.Height) / 2 + 5);
+                            float dialogBottom = this.dialogPosition.Y - this.dialogHeight + this.font.MeasureString(this.drawDialogStr).Y;
+                            this.balloonEndPosition = new Vector2(this.dialogPosition.X + dialogLineSize.X + 5, dialogBottom - (dialogLineSize.Y + this.balloonEndTexture.Height) / 2 + 5);
                         }
                         // Flip the marker up or down every msecBalloonEndMoveDur ms (500 by
                         // default).

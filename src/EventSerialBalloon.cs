@@ -350,7 +350,9 @@ namespace MayonakaMayoiga
                                 if (!isCurrentFigurePosPlayed[i])
                                 {
                                     Vector3 pos = new Vector3();
-                                    float rot = 0;
+                                    // Without a rotation list, the figure keeps its current
+                                    // rotation while it moves.
+                                    float rot = figure.Rotation;
                                     // Once a move's end time has passed, the figure snaps exactly
                                     // to the target and the move is marked done. This also covers
                                     // frames that jump past the whole window, so a move is never

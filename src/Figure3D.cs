@@ -462,7 +462,7 @@ namespace MayonakaMayoiga
             // Z is subtracted, so a positive directionZ moves toward smaller Z. With the walk step
             // of 1, direction (1, 1) from (100, 200) targets (101, 199).
             double nextZ = position3D.z - directionZ * stepWidth;
-            double nextY = 0;
+            double nextY = double.MinValue;
             if (isRun)
             {
                 nextX = position3D.x + directionX * runWidth;
@@ -495,7 +495,7 @@ namespace MayonakaMayoiga
                     {
                         newRect = figureRect;
                     }
-                    else if (figureRect.Left <= walkRects[j].Right && walkRects[j].Right < figureRect.Right)
+                    else if (walkRects[j].Left <= figureRect.Left && figureRect.Left <= walkRects[j].Right && walkRects[j].Right < figureRect.Right)
                     {
                         newRect = new DoubleRectangle
                             (figureRect.Left, figureRect.Top,
@@ -503,7 +503,7 @@ namespace MayonakaMayoiga
                         tmpRects.Add(new DoubleRectangle(walkRects[j].Right, figureRect.Top,
                                                        figureRect.Right - walkRects[j].Right, figureRect.Height));
                     }
-                    else if (figureRect.Left < walkRects[j].Left && walkRects[j].Left <= figureRect.Right)
+                    else if (figureRect.Left < walkRects[j].Left && walkRects[j].Left <= figureRect.Right && figureRect.Right <= walkRects[j].Right)
                     {
                         newRect = new DoubleRectangle
                             (walkRects[j].Left, figureRect.Top,
@@ -513,10 +513,9 @@ namespace MayonakaMayoiga
                     }
                     else if (figureRect.Left < walkRects[j].Left && walkRects[j].Right < figureRect.Right)
                     {
-                        // This branch is never reached, because a walk rectangle lying strictly
-                        // inside the footprint on X also satisfies the preceding branch's
-                        // condition.
-                        newRect = new DoubleRectangle(walkRects[j].X, walkRects[j].Y, walkRects[j].Width, walkRects[j].Height);
+                        // A walk rectangle lying strictly inside the footprint on X keeps the
+                        // overhang on both sides.
+                        newRect = new DoubleRectangle(walkRects[j].Left, figureRect.Top, walkRects[j].Width, figureRect.Height);
                         tmpRects.Add(new DoubleRectangle(walkRects[j].Right, figureRect.Top,
                                                        figureRect.Right - walkRects[j].Right, figureRect.Height));
                         tmpRects.Add(new DoubleRectangle(figureRect.Left, figureRect.Top,
@@ -536,14 +535,14 @@ namespace MayonakaMayoiga
                     {
                         isWalk_newY = true;
                     }
-                    else if (newRect.Top < walkRects[j].Top && walkRects[j].Top <= newRect.Bottom)
+                    else if (newRect.Top < walkRects[j].Top && walkRects[j].Top <= newRect.Bottom && newRect.Bottom <= walkRects[j].Bottom)
                     {
                         isWalk_newY = true;
                         tmpRects.Add(new DoubleRectangle
                             (newRect.Left, newRect.Top,
                             newRect.Width, walkRects[j].Top - newRect.Top));
                     }
-                    else if (newRect.Top <= walkRects[j].Bottom && walkRects[j].Bottom < newRect.Bottom)
+                    else if (walkRects[j].Top <= newRect.Top && newRect.Top <= walkRects[j].Bottom && walkRects[j].Bottom < newRect.Bottom)
                     {
                         isWalk_newY = true;
                         tmpRects.Add(new DoubleRectangle(newRect.Left, walkRects[j].Bottom,
@@ -719,7 +718,10 @@ namespace MayonakaMayoiga
                 {
                     // Play is called only on a cue that is not yet playing; a paused cue counts as
                     // playing, so it is resumed instead. The other gait's cue is paused, so only
-                    // one footstep loop is heard.
+                    // one footstep loop is heard. A cue that has played to its end cannot be
+                    // played again, so a fresh one is fetched.
+                    if (footStep_walk.IsStopped)
+                        footStep_walk = room.getSECue("footstep_walk_in");
                     if(!footStep_walk.IsPlaying)
                         footStep_walk.Play();
                     if (footStep_walk.IsPaused)
@@ -729,6 +731,8 @@ namespace MayonakaMayoiga
                 }
                 else
                 {
+                    if (footStep_run.IsStopped)
+                        footStep_run = room.getSECue("footstep_run_in");
                     if (!footStep_run.IsPlaying)
                         footStep_run.Play();
                     if (footStep_run.IsPaused)

@@ -74,8 +74,9 @@ namespace MayonakaMayoiga
             effect.VertexColorEnabled = true;
             // DrawUserPrimitives in _drawFigure takes this declaration from the vertex type.
             vertexDec = VertexPositionColor.VertexDeclaration;
-            // Must come after the effect is created, because it reads effect.View and
-            // effect.Projection.
+            // Must come after the effect is created and given the matrices, because it reads
+            // effect.View and effect.Projection.
+            _Initialize();
             _setScreenPosition();
         }
 #endregion

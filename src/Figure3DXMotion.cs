@@ -239,6 +239,9 @@ namespace MayonakaMayoiga
                             }
                             else
                             {
+                                // A cue that has played to its end is stopped as well.
+                                if (footStep_walk.IsStopped)
+                                    footStep_walk = room.getSECue("footstep_walk_in");
                                 footStep_walk.Play();
                             }
                         }
@@ -252,6 +255,8 @@ namespace MayonakaMayoiga
                             }
                             else
                             {
+                                if (footStep_run.IsStopped)
+                                    footStep_run = room.getSECue("footstep_run_in");
                                 footStep_run.Play();
                             }
                         }
@@ -363,12 +368,13 @@ namespace MayonakaMayoiga
 
                 case "push2":
                     // push2 plays the push clip twice. animationNum is 1 after the first wrap and
-                    // 2 after the second, so the chain only moves on once both passes are done.
+                    // 2 after the second, so the chain only moves on once both passes are done,
+                    // and like push it goes on into pushToDefault.
                     if (animationNum == 2)
                     {
                         setAction("pushToDefault");
                         animationPlayer.Update(room.CurrentGameTime.ElapsedGameTime, true, Matrix.CreateScale(0.00055f) * world);
-                        return true;
+                        return false;
                     }
                     return false;
 

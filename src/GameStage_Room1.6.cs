@@ -73,8 +73,8 @@ namespace MayonakaMayoiga
                     // clause of the facing test below applies.
                     rot = (float)(2 * System.Math.PI - 0.3);
                     checkEventInWalk_P2_tokonomaHuta_Pos = new Vector3(180, 13, 245);
-                    // Only the first band clears b, so in that band the figure is repositioned
-                    // without the move flag, unlike the other two bands which keep b true.
+                    // b is the turn direction: from this band the short way to 2PI - 0.3 is a
+                    // left turn (false), while the other two bands turn right (true).
                     b = false;
                 }
                 else if (currentFigure3D.Rotation < 3 * System.Math.PI / 2)

@@ -160,7 +160,7 @@ namespace MayonakaMayoiga
             checkEventInWalk_P2_teaCheck_keyGet_Pos1 = new Vector3(30, 13, 218);
             checkEventInWalk_P2_teaCheck_keyGet_Pos2 = new Vector3(100, 13, 218);
             checkEventInWalk_P2_teaCheck_keyGet_Pos3 = new Vector3(70, 13, 218);
-            checkEventInWalk_P2_hako_himawariGet_Pos = new Vector3(100, 0, 288);
+            checkEventInWalk_P2_hako_himawariGet_Pos = new Vector3(100, 13, 288);
             checkEventInWalk_P2_husumaCheck_Pos = new Vector3(158, 0, 25);
             checkEventInWalk_P2_stickCheck_Pos = new Vector3(70, 0, 25);
             checkEventInWalk_P2_stickGet_Pos = new Vector3(70, 0, 15);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -36,6 +37,28 @@ namespace MayonakaMayoiga.Tests
                 Assert.Equal(new Vector2(-50, -20), room.getPosDiff(new Vector2(100, 40)));
                 Assert.Equal(new Vector2(-800, -600), room.getPosDiff(new Vector2(5000, 5000)));
                 Assert.Equal(Vector2.Zero, room.getPosDiff(new Vector2(-10, -10)));
+
+                // A floor piece narrower than the 22 by 22 footprint covers only its own width or
+                // depth: the step onto (105, 110), or (110, 105), leaves part of the feet bare.
+                Figure3D figure = (Figure3D)typeof(GameStage_Room).GetField("currentFigure3D", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(room);
+                figure.stop();
+                figure.setPosition(new Vector3(104, 0, 110), 0);
+                figure.setWalkRect(new List<Rectangle> { new Rectangle(100, 90, 10, 40), new Rectangle(110, 90, 20, 40) }, new List<int> { 0, 0 });
+                figure.move(1, 0, false);
+                Assert.Equal(104, figure.Position3D.x);
+                figure.setPosition(new Vector3(110, 0, 106), 0);
+                figure.setWalkRect(new List<Rectangle> { new Rectangle(90, 100, 40, 10), new Rectangle(90, 80, 40, 20) }, new List<int> { 0, 0 });
+                figure.move(0, 1, false);
+                Assert.Equal(106, figure.Position3D.z);
+
+                // The double push goes on into pushToDefault, and the action ends only with that.
+                figure.stop();
+                figure.setAction("defaultToPush2");
+                FieldInfo action = typeof(Figure3D).GetField("currentAction", BindingFlags.NonPublic | BindingFlags.Instance);
+                for (int i = 0; i < 600 && !"pushToDefault".Equals(action.GetValue(figure)); i++)
+                    figure.Update(0);
+                Assert.Equal("pushToDefault", action.GetValue(figure));
+                Assert.False(figure.IsActionEnd);
             }
         }
     }
