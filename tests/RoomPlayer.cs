@@ -25,7 +25,7 @@ namespace MayonakaMayoiga.Tests
             get { return game.Screen<GameStage_Room1>(); }
         }
 
-        private static object Field(Type type, object owner, string name)
+        public static object Field(Type type, object owner, string name)
         {
             return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -16,7 +15,7 @@ namespace MayonakaMayoiga.Tests
                 game.Step(30);
                 game.Press(Keys.Enter);
                 // The movie stops with the cut, sound and all.
-                object player = typeof(OpCredit).GetField("videoPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Screen<OpCredit>());
+                object player = RoomPlayer.Field(typeof(OpCredit), game.Screen<OpCredit>(), "videoPlayer");
                 Assert.Equal(MediaState.Stopped, ((StandIn.Media.VideoPlayer)player).State);
                 game.RunUntilScreen<Start>(300);
             }

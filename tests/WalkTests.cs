@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -40,7 +39,7 @@ namespace MayonakaMayoiga.Tests
 
                 // A floor piece narrower than the 22 by 22 footprint covers only its own width or
                 // depth: the step onto (105, 110), or (110, 105), leaves part of the feet bare.
-                Figure3D figure = (Figure3D)typeof(GameStage_Room).GetField("currentFigure3D", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(room);
+                Figure3D figure = (Figure3D)RoomPlayer.Field(typeof(GameStage_Room), room, "currentFigure3D");
                 figure.stop();
                 figure.setPosition(new Vector3(104, 0, 110), 0);
                 figure.setWalkRect(new List<Rectangle> { new Rectangle(100, 90, 10, 40), new Rectangle(110, 90, 20, 40) }, new List<int> { 0, 0 });
@@ -54,10 +53,9 @@ namespace MayonakaMayoiga.Tests
                 // The double push goes on into pushToDefault, and the action ends only with that.
                 figure.stop();
                 figure.setAction("defaultToPush2");
-                FieldInfo action = typeof(Figure3D).GetField("currentAction", BindingFlags.NonPublic | BindingFlags.Instance);
-                for (int i = 0; i < 600 && !"pushToDefault".Equals(action.GetValue(figure)); i++)
+                for (int i = 0; i < 600 && !"pushToDefault".Equals(RoomPlayer.Field(typeof(Figure3D), figure, "currentAction")); i++)
                     figure.Update(0);
-                Assert.Equal("pushToDefault", action.GetValue(figure));
+                Assert.Equal("pushToDefault", RoomPlayer.Field(typeof(Figure3D), figure, "currentAction"));
                 Assert.False(figure.IsActionEnd);
             }
         }
