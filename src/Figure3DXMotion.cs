@@ -155,7 +155,7 @@ namespace MayonakaMayoiga
             screenPosition.X = nearPoint.X;
             screenPosition.Y = nearPoint.Y;
 
-            nearPoint = vp.Project(new Vector3((float)nearSource.X, (float)(position3D.y + position3D.sizeY) / ratio, (float)nearSource.Z), projection, view, Matrix.Identity);
+            nearPoint = vp.Project(new Vector3(nearSource.X, (float)(position3D.y + position3D.sizeY) / ratio, nearSource.Z), projection, view, Matrix.Identity);
             screenPositionTop.X = nearPoint.X;
             screenPositionTop.Y = nearPoint.Y;
         }
@@ -170,10 +170,9 @@ namespace MayonakaMayoiga
 
             // The height used is this figure's own sizeY, even when a different position is passed
             // in.
-            Vector3 nearSource = new Vector3((float)pos3D.X / ratio, (float)(pos3D.Y + position3D.sizeY / 2) / ratio, (float)pos3D.Z / ratio);
+            Vector3 nearSource = new Vector3(pos3D.X / ratio, (float)(pos3D.Y + position3D.sizeY / 2) / ratio, pos3D.Z / ratio);
             Vector3 nearPoint = vp.Project(nearSource, projection, view, Matrix.Identity);
-            Vector2 ret = new Vector2(nearPoint.X, nearPoint.Y);
-            return ret;
+            return new Vector2(nearPoint.X, nearPoint.Y);
         }
 
         public override Vector2 getScreenPositionTop(Vector3 pos3D)
@@ -184,10 +183,9 @@ namespace MayonakaMayoiga
             vp.Width = screenWidth;
             vp.Height = screenHeight;
 
-            Vector3 nearSource = new Vector3((float)pos3D.X / ratio, (float)(pos3D.Y + position3D.sizeY) / ratio, (float)pos3D.Z / ratio);
+            Vector3 nearSource = new Vector3(pos3D.X / ratio, (float)(pos3D.Y + position3D.sizeY) / ratio, pos3D.Z / ratio);
             Vector3 nearPoint = vp.Project(nearSource, projection, view, Matrix.Identity);
-            Vector2 ret = new Vector2(nearPoint.X, nearPoint.Y);
-            return ret;
+            return new Vector2(nearPoint.X, nearPoint.Y);
         }
 
         public override void Update(double msecProgressTime)

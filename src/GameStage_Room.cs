@@ -466,7 +466,7 @@ namespace MayonakaMayoiga
                             // charFadeinDur). With 4 chars and the defaults, starts are at
                             // title+300, +1050, +1800, +2550 ms, and each fade-in ends by +3550,
                             // before the 4300 ms window closes.
-                            double beginTime = msecTitleBeginTime.Value + msecTitleCharBeginTime + (msecTitleCharDur - msecTitleCharFadeinDur) * ((double)i / (double)charCount);
+                            double beginTime = msecTitleBeginTime.Value + msecTitleCharBeginTime + (msecTitleCharDur - msecTitleCharFadeinDur) * ((double)i / charCount);
                             double fadeinEndTime = beginTime + msecTitleCharFadeinDur;
                             byte alpha = 0;
                             if (msecProgressTime < beginTime)
@@ -597,7 +597,7 @@ namespace MayonakaMayoiga
             //フェードアウト用のコード
             if (modeChangeFadeoutBeginTime != null)
             {
-                double rate = ((double)msecProgressTime - (double)modeChangeFadeoutBeginTime.Value) / modeChangeFadeoutDur;
+                double rate = (msecProgressTime - modeChangeFadeoutBeginTime.Value) / modeChangeFadeoutDur;
                 if (rate > 1)
                 {
                     rate = 1;
@@ -608,7 +608,7 @@ namespace MayonakaMayoiga
             //フェードイン用のコード
             if (modeChangeFadeinBeginTime != null && msecProgressTime - modeChangeFadeinBeginTime < modeChangeFadeinDur)
             {
-                double rate = ((double)msecProgressTime - (double)modeChangeFadeinBeginTime.Value) / modeChangeFadeinDur;
+                double rate = (msecProgressTime - modeChangeFadeinBeginTime.Value) / modeChangeFadeinDur;
                 if (rate > 1)
                 {
                     rate = 1;

@@ -113,7 +113,7 @@ namespace MayonakaMayoiga
             List<Balloon> ans = new List<Balloon>();
             // Places the thought cloud above the heroine's head at initEventPos, adjusted by
             // getPosDiff, then lifted 10 more on screen so the cloud clears the figure.
-            Vector2 balloon1ScreenPos = currentFigure3D.getScreenPositionTop(initEventPos) + getPosDiff((Vector2)currentFigure3D.getScreenPosition(initEventPos)) + new Vector2(0f, -10f);
+            Vector2 balloon1ScreenPos = currentFigure3D.getScreenPositionTop(initEventPos) + getPosDiff(currentFigure3D.getScreenPosition(initEventPos)) + new Vector2(0f, -10f);
             // The blank first balloon lets the look-around action play before the question appears
             // in the second balloon.
             ans.Add(new BalloonBlank(Game));

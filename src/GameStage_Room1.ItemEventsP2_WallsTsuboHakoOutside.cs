@@ -478,7 +478,7 @@ namespace MayonakaMayoiga
                 waits1.Add(0); // 最初から
                 EventSerialBalloonWalk e1 = new EventSerialBalloonWalk(this, getBalloonInHako_useKeyP2_1(), waits1);
                 e1.setFigure(currentFigure3D);
-                e1.setFigureInitPos(checkEventInItem_P2_hako_useKey_Pos, (float)0);
+                e1.setFigureInitPos(checkEventInItem_P2_hako_useKey_Pos, 0f);
                 e1.setFadein(true);
                 e1.setFadeout(true);
                 List<List<string>> effectSounds = new List<List<string>>
