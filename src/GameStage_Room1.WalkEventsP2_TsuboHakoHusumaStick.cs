@@ -82,14 +82,14 @@ namespace MayonakaMayoiga
                 ls1.Add(ls2); ls3.Add(ls4); ls5.Add(ls6); ls7.Add(ls8); ls9.Add(ls10);
                 eventBalloon2.setFigurePos(ls1, ls3, ls5, ls7, ls9);
                 //eventBalloon2_1の効果音
-                List<List<String>> SSse = new List<List<String>>();
+                List<List<String>> soundNames = new List<List<String>>();
                 List<String> effectList = new List<String>();
                 effectList.Add("drag");
                 effectList.Add("drag");
                 effectList.Add("drag");
                 effectList.Add("fall");
 
-                List<List<double>> SStime = new List<List<double>>();
+                List<List<double>> soundTimes = new List<List<double>>();
                 List<double> time = new List<double>();
                 time.Add(700);
                 time.Add(1300);
@@ -97,9 +97,9 @@ namespace MayonakaMayoiga
                 time.Add(2200);
                 // The sound and time lists pair up by index: drags at 700, 1300 and 1700 ms and a
                 // fall at 2200 ms.
-                SSse.Add(new List<string>(effectList));
-                SStime.Add(new List<double>(time));
-                eventBalloon2.setSound(SSse,SStime);
+                soundNames.Add(new List<string>(effectList));
+                soundTimes.Add(new List<double>(time));
+                eventBalloon2.setSound(soundNames,soundTimes);
 
                 List<String> xList = new List<String>();
                 List<String> xListHaveTsubo = new List<String>();
@@ -621,13 +621,13 @@ namespace MayonakaMayoiga
                     new Vector2(0, 0));
                 e2.setFadein(false);
 
-                List<List<String>> SSse = new List<List<String>>();
+                List<List<String>> soundNames = new List<List<String>>();
                 string[] ss = { "hutaOpen" };
-                List<List<double>> SStime = new List<List<double>>();
+                List<List<double>> soundTimes = new List<List<double>>();
                 double[] t = { 0 };
-                SSse.Add(new List<string>(ss));
-                SStime.Add(new List<double>(t));
-                e2.setSound(SSse, SStime);
+                soundNames.Add(new List<string>(ss));
+                soundTimes.Add(new List<double>(t));
+                e2.setSound(soundNames, soundTimes);
 
                 List<String> strList = new List<String>();
                 List<String> strList2 = new List<String>();

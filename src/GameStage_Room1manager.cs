@@ -184,12 +184,12 @@ namespace MayonakaMayoiga
 
             // The anchor is the screen top of the event spot, shifted by getPosDiff of that spot's
             // screen position, then moved 10 pixels up so the balloon sits above it.
-            Vector2 makeP = currentFigure3D.getScreenPositionTop(checkEventInItem_P2_hako_useKey_Pos)
+            Vector2 pos = currentFigure3D.getScreenPositionTop(checkEventInItem_P2_hako_useKey_Pos)
                 + getPosDiff(currentFigure3D.getScreenPosition(checkEventInItem_P2_hako_useKey_Pos))
                 + new Vector2(0, -10);
 
-            ret.Add(new BalloonCloud(makeP, 10.0f, 3.0f, "うふふ。\n何かいいものが入っているでしょうか", Game));
-            ret.Add(new BalloonCloud(makeP, 5.0f, 1.0f, "・・・えい", Game));
+            ret.Add(new BalloonCloud(pos, 10.0f, 3.0f, "うふふ。\n何かいいものが入っているでしょうか", Game));
+            ret.Add(new BalloonCloud(pos, 5.0f, 1.0f, "・・・えい", Game));
 
             return ret;
         }
@@ -199,9 +199,9 @@ namespace MayonakaMayoiga
             List<Balloon> ret = new List<Balloon>();
 
             // This is a fixed screen coordinate and does not follow the figure or the spot.
-            Vector2 makeP = new Vector2(600, 200);
+            Vector2 pos = new Vector2(600, 200);
 
-            ret.Add(new BalloonCloud(makeP, 8.0f, 2.0f, "おっ。\nこれは・・・！？", Game));
+            ret.Add(new BalloonCloud(pos, 8.0f, 2.0f, "おっ。\nこれは・・・！？", Game));
 
             return ret;
         }
@@ -215,9 +215,9 @@ namespace MayonakaMayoiga
 
             // This anchors 10 pixels above the figure's displayed top, so the balloon follows
             // wherever the player stands.
-            Vector2 makeP = currentFigure3D.DisplayPositionTop + new Vector2(0, -10);
+            Vector2 pos = currentFigure3D.DisplayPositionTop + new Vector2(0, -10);
 
-            ret.Add(new BalloonCloud(makeP, 11.0f, 1.0f, "これで届くかな・・・？", Game));
+            ret.Add(new BalloonCloud(pos, 11.0f, 1.0f, "これで届くかな・・・？", Game));
 
             return ret;
         }
@@ -226,9 +226,9 @@ namespace MayonakaMayoiga
         {
             List<Balloon> ret = new List<Balloon>();
 
-            Vector2 makeP = new Vector2(300, 200);
+            Vector2 pos = new Vector2(300, 200);
 
-            ret.Add(new BalloonCloud(makeP, 3.0f, 1.0f, "えぃっ", Game));
+            ret.Add(new BalloonCloud(pos, 3.0f, 1.0f, "えぃっ", Game));
 
             return ret;
         }
@@ -239,9 +239,9 @@ namespace MayonakaMayoiga
 
             // This is offset 20 pixels right of the speech balloon anchor so the item message does
             // not cover the figure.
-            Vector2 makeP = currentFigure3D.DisplayPositionTop + new Vector2(20, -10);
+            Vector2 pos = currentFigure3D.DisplayPositionTop + new Vector2(20, -10);
 
-            ret.Add(new BalloonExp(makeP, 6.0f, 1.0f, "桜を入手した", Game));
+            ret.Add(new BalloonExp(pos, 6.0f, 1.0f, "桜を入手した", Game));
             return ret;
         }
 
@@ -252,11 +252,11 @@ namespace MayonakaMayoiga
         {
             List<Balloon> ret = new List<Balloon>();
 
-            Vector2 makeP = currentFigure3D.getScreenPositionTop(checkEventInWalk_P2_tokonomaHuta_UseMizusashi_Pos)
+            Vector2 pos = currentFigure3D.getScreenPositionTop(checkEventInWalk_P2_tokonomaHuta_UseMizusashi_Pos)
                 + getPosDiff(currentFigure3D.getScreenPosition(checkEventInWalk_P2_tokonomaHuta_UseMizusashi_Pos))
                 + new Vector2(0, -10);
 
-            ret.Add(new BalloonCloud(makeP, 9.0f, 1.0f, "・・・いいのかな？", Game));
+            ret.Add(new BalloonCloud(pos, 9.0f, 1.0f, "・・・いいのかな？", Game));
             // A blank balloon follows the line, leaving a silent step after it.
             ret.Add(new BalloonBlank(Game));
 
@@ -276,9 +276,9 @@ namespace MayonakaMayoiga
         {
             List<Balloon> ret = new List<Balloon>();
 
-            Vector2 makeP = new Vector2(550, 500);
+            Vector2 pos = new Vector2(550, 500);
 
-            ret.Add(new BalloonCloud(makeP, 6.0f, 2.0f, "おっ。\nこれは・・？", Game));
+            ret.Add(new BalloonCloud(pos, 6.0f, 2.0f, "おっ。\nこれは・・？", Game));
 
             return ret;
         }
